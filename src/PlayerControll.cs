@@ -1,0 +1,63 @@
+using System;
+using System.Collections;
+using UnityScript.Lang;
+using System.Collections.Generic;
+using Boo.Lang.Runtime;
+
+/// <summary>
+/// Spins the object about Y at rotSpeed degrees per second once the 3 s intro delay is over.
+/// </summary>
+[Serializable]
+public class PlayerControll : UnityEngine.MonoBehaviour
+{
+    
+    public float rotSpeed;
+    
+    public bool rotOn;
+    
+    public PlayerControll() {
+        this.rotSpeed = 1;
+    }
+    
+    
+    public virtual void Start()
+    {
+        this.StartCoroutine_Auto(this.StartRot());
+    }
+    
+    
+    public virtual void Update()
+    {
+    }
+    
+    
+    public virtual void FixedUpdate()
+    {
+        if (this.rotOn)
+        {
+            // Negative, so the spin goes clockwise when seen from above.
+            this.gameObject.transform.Rotate(0, ((this.rotSpeed * UnityEngine.Time.deltaTime) * -1), 0);
+        }
+    }
+    
+    
+    public virtual IEnumerator StartRot()
+    {
+        yield return new UnityEngine.WaitForSeconds(3f);
+        this.rotOn = true;
+    }
+    
+    
+    public virtual void ResetRot()
+    {
+        UnityEngine.Quaternion rotation = this.gameObject.transform.localRotation;
+        // Sets a raw quaternion component without normalising it.
+        rotation.y = 0;
+        this.gameObject.transform.localRotation = rotation;
+    }
+    
+    
+    public virtual void Main()
+    {
+    }
+}
