@@ -343,6 +343,8 @@ public class GameDirector : UnityEngine.MonoBehaviour
         this.escapeObj.active = true;
         yield return new UnityEngine.WaitForSeconds(2.5f);
         UnityEngine.Object.Instantiate(this.resultUI);
+        // The round's coins join the saved ones that the select screen shows and spends.
+        UnityEngine.PlayerPrefs.SetInt("coin", ((((UnityEngine.PlayerPrefs.GetInt("coin") + this.scoreDou) + this.scoreGin) + this.scoreKin)));
     }
     
     
