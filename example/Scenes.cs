@@ -62,6 +62,7 @@ public static class Scenes
         d.pointObjB = Hidden(Obj("pointB"));
         d.pointObjC = Hidden(Obj("pointC"));
         d.priceObj = Label("price");
+        d.priceObj.text = "0000";
         d.coinObj = Label("coin");
         d.windowObj = Anim(Obj("window"), "window_open");
         d.fadeObj = Anim(Obj("fade"), "fade_out");

@@ -216,6 +216,7 @@ namespace UnityEngine
             {
                 foreach (GameObject g in objects.ToList()) Remove(g);
                 routines.Clear();
+                RenderSettings.Reset();
             }
             Print((additive ? "level added " : "level ") + name);
             Application.loadedLevelName = name;
@@ -309,9 +310,19 @@ namespace UnityEngine
     public static class RenderSettings
     {
         public static bool fog;
-        public static FogMode fogMode = FogMode.ExponentialSquared;
+        public static FogMode fogMode;
         public static Color fogColor;
-        public static float fogStartDistance, fogEndDistance = 300;
+        public static float fogStartDistance, fogEndDistance;
+
+        /// <summary>A scene's own settings, applied when it loads: no fog.</summary>
+        internal static void Reset()
+        {
+            fog = false;
+            fogMode = FogMode.ExponentialSquared;
+            fogColor = new Color(0.5f, 0.5f, 0.5f);
+            fogStartDistance = 0;
+            fogEndDistance = 300;
+        }
     }
 
     public static class Resources
