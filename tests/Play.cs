@@ -24,8 +24,10 @@ public abstract class Play : IDisposable
 
     protected static void Type(params string[] commands) { foreach (string c in commands) Program.Run(c); }
 
-    /// <summary>How many printed lines begin so.</summary>
-    protected int Count(string start) { return printed.ToString().Split('\n').Count(l => l.StartsWith(start)); }
+    /// <summary>The printed lines that begin so.</summary>
+    protected string[] Lines(string start) { return printed.ToString().Split('\n').Where(l => l.StartsWith(start)).ToArray(); }
+
+    protected int Count(string start) { return Lines(start).Length; }
 
     protected static GameObject Obj(string name) { return GameObject.Find(name); }
 
