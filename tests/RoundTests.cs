@@ -41,7 +41,7 @@ public class RoundTests : Play
         Assert.Equal(9.9f, Director.spawnTime, 3);
         Type("frames 500");
         Assert.Equal(3, Count("spawned enemy"));
-        double[] yaws = Engine.Live.Where(g => g.name.StartsWith("enemy")).Select(g => Yaw(g.transform)).Reverse().Take(2).ToArray();
+        double[] yaws = Engine.Live.Where(g => g.name.StartsWith("enemy") && g.name.EndsWith("(Clone)")).Select(g => Yaw(g.transform)).Reverse().Take(2).ToArray();
         Assert.Equal(180, (yaws[0] - yaws[1] + 360) % 360, 3);
     }
 
@@ -221,7 +221,7 @@ public class RoundTests : Play
     [Fact]
     public void CameraNearPlaneBecomesTheGround()
     {
-        Type("level game", "frames 2");
+        Type("level game", "frames 1");
         Camera camera = Obj("camera").camera;
         Vector3 ground = camera.worldToCameraMatrix.MultiplyPoint(new Vector3(3, 0, 2));
         Assert.Equal(-1, camera.projectionMatrix.MultiplyPoint(ground).z, 3);
