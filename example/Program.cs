@@ -29,10 +29,9 @@ public static class Program
                 for (int i = 0; i < int.Parse(arg) && !Engine.quit; i++) Engine.Frame();
                 break;
             case "down":
-                Input.mouseHeld = Input.mouseDown = true;
+                Input.mouseDown = true;
                 break;
             case "up":
-                Input.mouseHeld = false;
                 Input.mouseUp = true;
                 break;
             case "tap":

@@ -230,7 +230,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static int frameCount;
+        public static int frameCount { get; internal set; }
         public static float deltaTime { get { return 0.02f; } }
         public static float time { get { return frameCount * deltaTime; } }
         public static float fixedTime { get { return time; } }
@@ -239,7 +239,7 @@ namespace UnityEngine
     /// <summary>Set by the start: mouse button 0, keys held for the next frame, the device's tilt.</summary>
     public static class Input
     {
-        public static bool mouseHeld, mouseDown, mouseUp;
+        public static bool mouseDown, mouseUp;
         public static HashSet<KeyCode> keys = new HashSet<KeyCode>();
         public static Vector3 acceleration;
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }

@@ -16,7 +16,7 @@ public abstract class Play : IDisposable
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
         Engine.Out = printed;
-        Engine.quit = Input.mouseHeld = false;
+        Engine.quit = false;
         Scenes.Register();
     }
 
