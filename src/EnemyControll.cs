@@ -43,8 +43,7 @@ public class EnemyControll : UnityEngine.MonoBehaviour
         this.walkSpeed = 0.75f;
         this.life = 1;
         this.moveFlug = true;
-        // Copies the 0.75 default set just above, before Start replaces walkSpeed, so growth
-        // divides this value and not the director's speed.
+        // Start copies the director's speed here too, so growth divides the selected speed.
         this.walkSpeedP = this.walkSpeed;
     }
     
@@ -55,6 +54,7 @@ public class EnemyControll : UnityEngine.MonoBehaviour
         // Throws if no object carries the GameController tag, since obj would be null.
         this.director = (obj.GetComponent("GameDirector") as GameDirector);
         this.walkSpeed = this.director.enemySpeed;
+        this.walkSpeedP = this.walkSpeed;
         this.seOk = UnityEngine.GameObject.Find("se_ok");
         this.seNg = UnityEngine.GameObject.Find("se_ng");
     }
