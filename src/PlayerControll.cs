@@ -51,8 +51,8 @@ public class PlayerControll : UnityEngine.MonoBehaviour
     public virtual void ResetRot()
     {
         UnityEngine.Quaternion rotation = this.gameObject.transform.localRotation;
-        // Sets a raw quaternion component without normalising it.
-        rotation.y = 0;
+        // Zeroes the turn about Y and keeps the turns about X and Z.
+        rotation = UnityEngine.Quaternion.Euler(rotation.eulerAngles.x, 0, rotation.eulerAngles.z);
         this.gameObject.transform.localRotation = rotation;
     }
     

@@ -55,6 +55,18 @@ namespace UnityEngine
             return From(N.Quaternion.CreateFromYawPitchRoll(y * rad, x * rad, z * rad));
         }
         public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
+        /// <summary>The angles that Euler turns back into this rotation, each in 0 to 360.</summary>
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                const float deg = (float)(180 / Math.PI);
+                float ax = (float)Math.Asin(Math.Clamp(2 * (w * x - y * z), -1, 1)) * deg;
+                float ay = (float)Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y)) * deg;
+                float az = (float)Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z)) * deg;
+                return new Vector3((ax + 360) % 360, (ay + 360) % 360, (az + 360) % 360);
+            }
+        }
         public static Quaternion Inverse(Quaternion q) { return From(N.Quaternion.Inverse(q.Num)); }
         /// <summary>The rotation whose forward is f, with no roll.</summary>
         public static Quaternion LookRotation(Vector3 f)

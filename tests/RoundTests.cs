@@ -94,13 +94,14 @@ public class RoundTests : Play
     [Fact]
     public void BladeOfItsOwnColourMakesAnEnemyGrowAndSlow()
     {
+        PlayerPrefs.SetInt("charaNow", 1);
         Type("level game", "frames 1");
         GameObject enemy = Enemy(Director.enemyWhite, "White", 0, 0, 7);
         Type("frames 60");
         EnemyControll e = enemy.GetComponent<EnemyControll>();
         Assert.Equal(2, e.life);
         Assert.Equal(1.25f, enemy.transform.localScale.x);
-        Assert.Equal(0.375f, e.walkSpeed);
+        Assert.Equal(0.5625f, e.walkSpeed);
         Assert.Equal(1, Count("sound se_ng"));
         Assert.Equal(0, Coins);
     }
@@ -151,7 +152,11 @@ public class RoundTests : Play
     [Fact]
     public void GameOverRunsOnceThenEscapeThenResult()
     {
-        Type("level game", "frames 160", "press GameOver", "press GameOver");
+        Type("level game", "frames 160");
+        Director.player.transform.localRotation = Quaternion.Euler(0, 179, 0);
+        Type("press GameOver", "press GameOver");
+        Quaternion turn = Director.player.transform.localRotation;
+        Assert.Equal(new[] { 0f, 1f }, new[] { turn.y, turn.w });
         Assert.Equal("Finish", Obj("sword").tag);
         Assert.Equal("Finish", Director.player.tag);
         Assert.False(Director.player.GetComponent<PlayerControll>().rotOn);
