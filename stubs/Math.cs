@@ -46,6 +46,7 @@ namespace UnityEngine
     /// <summary>Unity's quaternion; Euler applies z, then x, then y, as Unity does.</summary>
     public struct Quaternion
     {
+        const float deg = (float)(180 / Math.PI);
         public float x, y, z, w;
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
         public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
@@ -60,7 +61,6 @@ namespace UnityEngine
         {
             get
             {
-                const float deg = (float)(180 / Math.PI);
                 float ax = (float)Math.Asin(Math.Clamp(2 * (w * x - y * z), -1, 1)) * deg;
                 float ay = (float)Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y)) * deg;
                 float az = (float)Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z)) * deg;
@@ -72,7 +72,6 @@ namespace UnityEngine
         public static Quaternion LookRotation(Vector3 f)
         {
             f.Normalize();
-            const float deg = (float)(180 / Math.PI);
             return Euler((float)Math.Asin(-f.y) * deg, (float)Math.Atan2(f.x, f.z) * deg, 0);
         }
         public static Quaternion operator *(Quaternion a, Quaternion b) { return From(a.Num * b.Num); }
