@@ -141,21 +141,21 @@ public class GameDirector : UnityEngine.MonoBehaviour
         }
         // Backdating the timer makes the first wave spawn on the very first FixedUpdate.
         this.nowTime = (UnityEngine.Time.fixedTime - this.spawnTime);
-        int obj = UnityEngine.PlayerPrefs.GetInt("charaNow");
+        int charaNow = UnityEngine.PlayerPrefs.GetInt("charaNow");
         // A charaNow outside 0 to 2 leaves player unset, and the lines below would then fail.
-        if ((obj == 0))
+        if ((charaNow == 0))
         {
             this.player = (UnityEngine.Object.Instantiate(this.playerA, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject);
         }
         else
         {
-            if ((1 == obj))
+            if ((1 == charaNow))
             {
                 this.player = (UnityEngine.Object.Instantiate(this.playerB, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject);
             }
             else
             {
-                if ((2 == obj))
+                if ((2 == charaNow))
                 {
                     this.player = (UnityEngine.Object.Instantiate(this.playerC, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject);
                 }
@@ -165,9 +165,9 @@ public class GameDirector : UnityEngine.MonoBehaviour
         // Finds objects by name, so only one player and one sword may exist in the scene.
         this.playerModel = UnityEngine.GameObject.Find("player");
         this.sword = UnityEngine.GameObject.Find("sword");
-        this.swordSpeedMax = RuntimeServices.UnboxSingle(this.swordSpeedMaxArray[obj]);
-        this.swordSpeedMin = RuntimeServices.UnboxSingle(this.swordSpeedMinArray[obj]);
-        this.enemySpeed = RuntimeServices.UnboxSingle(this.enemySpeedArray[obj]);
+        this.swordSpeedMax = RuntimeServices.UnboxSingle(this.swordSpeedMaxArray[charaNow]);
+        this.swordSpeedMin = RuntimeServices.UnboxSingle(this.swordSpeedMinArray[charaNow]);
+        this.enemySpeed = RuntimeServices.UnboxSingle(this.enemySpeedArray[charaNow]);
         // CrossFadeQueued with PlayNow begins the fade at once over 3 s, and GoStart also waits 3
         // s.
         this.playerModel.animation.CrossFadeQueued("player_game", 3f, UnityEngine.QueueMode.PlayNow);

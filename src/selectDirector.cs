@@ -151,8 +151,8 @@ public class selectDirector : MonoBehaviour {
 		}
 	}
 	
-	public void SetUi (int flug) {
-		if(flug == 0){
+	public void SetUi (int chara) {
+		if(chara == 0){
 			// "0000" is shown for a character that is free or already owned.
 			priceObj.text = "0000";
 			keyObj.active = false;
@@ -160,7 +160,7 @@ public class selectDirector : MonoBehaviour {
 			pointObjB.active = false;
 			pointObjC.active = false;
 		}
-		else if(1 == flug){
+		else if(1 == chara){
 			if(1 == PlayerPrefs.GetInt("red")){
 				priceObj.text = "0000";
 				keyObj.active = false;
@@ -172,7 +172,7 @@ public class selectDirector : MonoBehaviour {
 			pointObjB.active = true;
 			pointObjC.active = false;
 		}
-		else if(2 == flug){
+		else if(2 == chara){
 			if(1 == PlayerPrefs.GetInt("black")){
 				priceObj.text = "0000";
 				keyObj.active = false;
