@@ -30,7 +30,7 @@ public class DestroyEffect : UnityEngine.MonoBehaviour
     {
         // Destroys once fixedTime is strictly past start + destroyTime, e.g. 5 seconds after a
         // spawn at 10, at any time after 15.
-        if (!((UnityEngine.Time.fixedTime <= (this.nowTime + this.destroyTime))))
+        if (UnityEngine.Time.fixedTime > this.nowTime + this.destroyTime)
         {
             UnityEngine.Object.Destroy(this.gameObject);
         }

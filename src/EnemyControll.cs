@@ -68,7 +68,7 @@ public class EnemyControll : UnityEngine.MonoBehaviour
     public virtual void OnTriggerEnter(UnityEngine.Collider other)
     {
         // Same tag means same colour: the enemy gains a life and grows instead of dying.
-        if ((other.gameObject.tag == this.gameObject.tag))
+        if (other.gameObject.tag == this.gameObject.tag)
         {
             this.seNg.audio.Play();
             UnityEngine.Object.Instantiate(this.effMiss, this.gameObject.transform.position, UnityEngine.Quaternion.identity);
@@ -79,7 +79,7 @@ public class EnemyControll : UnityEngine.MonoBehaviour
         }
         else
         {
-            if ((other.gameObject.tag == "Player"))
+            if (other.gameObject.tag == "Player")
             {
                 // The director's GameOver ignores repeat calls, so several enemies reaching the
                 // player end the round only once.
@@ -89,7 +89,7 @@ public class EnemyControll : UnityEngine.MonoBehaviour
             {
                 // After game over the sword and player are tagged Finish, so they no longer hurt
                 // or get hurt.
-                if ((other.gameObject.tag == "Finish"))
+                if (other.gameObject.tag == "Finish")
                 {
                     return;
                 }
@@ -101,13 +101,13 @@ public class EnemyControll : UnityEngine.MonoBehaviour
                     this.moveFlug = false;
                     this.StartCoroutine_Auto(this.scaleChange());
                     // Exact float compare; life moves in steps of 1 from 1, so it does reach 0.
-                    if ((this.life == 0))
+                    if (this.life == 0)
                     {
                         // Range(0, 3) gives 0, 1 or 2, so each check passes one time in three:
                         // gold 1/9, silver 2/9, bronze 2/3.
-                        if ((1 > UnityEngine.Random.Range(0, 3)))
+                        if (1 > UnityEngine.Random.Range(0, 3))
                         {
-                            if ((1 > UnityEngine.Random.Range(0, 3)))
+                            if (1 > UnityEngine.Random.Range(0, 3))
                             {
                                 UnityEngine.Object.Instantiate(this.coin02, this.gameObject.transform.position, UnityEngine.Quaternion.identity);
                                 this.director.plusScore(2, 1);
@@ -140,7 +140,7 @@ public class EnemyControll : UnityEngine.MonoBehaviour
         yield return new UnityEngine.WaitForSeconds(0.25f);
         // With life 1 the scale is 1, with life 3 it is 1.5; with life 0 it would be 0.75, though
         // by then the parent is being destroyed.
-        float newScale = (1 + (0.25f * (this.life - 1)));
+        float newScale = 1 + 0.25f * (this.life - 1);
         UnityEngine.Vector3 scale = this.gameObject.transform.localScale;
         scale.x = newScale;
         this.gameObject.transform.localScale = scale;

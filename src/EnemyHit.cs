@@ -37,7 +37,7 @@ public class EnemyHit : UnityEngine.MonoBehaviour
     
     public virtual void OnTriggerEnter(UnityEngine.Collider other)
     {
-        if ((other.gameObject.tag == this.gameObject.tag))
+        if (other.gameObject.tag == this.gameObject.tag)
         {
             this.life += 1;
             // The coroutine reads this.life after its delay, not the value passed in.
@@ -45,7 +45,7 @@ public class EnemyHit : UnityEngine.MonoBehaviour
         }
         else
         {
-            if ((other.gameObject.tag == "Player"))
+            if (other.gameObject.tag == "Player")
             {
                 UnityEngine.Object.Destroy(other.gameObject);
                 // Destroys only the GameDirector component, so spawning and input stop while the
@@ -56,7 +56,7 @@ public class EnemyHit : UnityEngine.MonoBehaviour
             {
                 this.life -= 1;
                 this.StartCoroutine_Auto(this.scaleChange(this.life));
-                if ((this.life == 0))
+                if (this.life == 0)
                 {
                     UnityEngine.Object.Destroy(this.oya);
                 }

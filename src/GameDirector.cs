@@ -135,7 +135,7 @@ public class GameDirector : UnityEngine.MonoBehaviour
     {
         UnityEngine.Application.targetFrameRate = 60;
         // The bomb can be used only once; the flag set in Bomb persists through PlayerPrefs.
-        if ((1 == UnityEngine.PlayerPrefs.GetInt("bomb")))
+        if (1 == UnityEngine.PlayerPrefs.GetInt("bomb"))
         {
             this.bombObj.active = false;
         }
@@ -143,19 +143,19 @@ public class GameDirector : UnityEngine.MonoBehaviour
         this.nowTime = (UnityEngine.Time.fixedTime - this.spawnTime);
         int charaNow = UnityEngine.PlayerPrefs.GetInt("charaNow");
         // A charaNow outside 0 to 2 leaves player unset, and the lines below would then fail.
-        if ((charaNow == 0))
+        if (charaNow == 0)
         {
             this.player = (UnityEngine.Object.Instantiate(this.playerA, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject);
         }
         else
         {
-            if ((1 == charaNow))
+            if (1 == charaNow)
             {
                 this.player = (UnityEngine.Object.Instantiate(this.playerB, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject);
             }
             else
             {
-                if ((2 == charaNow))
+                if (2 == charaNow)
                 {
                     this.player = (UnityEngine.Object.Instantiate(this.playerC, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject);
                 }
@@ -195,7 +195,7 @@ public class GameDirector : UnityEngine.MonoBehaviour
     
     public virtual void FixedUpdate()
     {
-        if ((UnityEngine.Time.fixedTime > (this.nowTime + this.spawnTime)))
+        if (UnityEngine.Time.fixedTime > this.nowTime + this.spawnTime)
         {
             // Range with int arguments returns an int, so the start angle is whole degrees from 0
             // to 359.
@@ -207,7 +207,7 @@ public class GameDirector : UnityEngine.MonoBehaviour
                     UnityEngine.GameObject item;
                     // Every 20th enemy spawned is gold; the count starts at 1, so the 19th spawn
                     // is the first.
-                    if ((0 == (this.enemyCount % 20)))
+                    if (0 == this.enemyCount % 20)
                     {
                         item = (UnityEngine.Object.Instantiate(this.enemyGold, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject);
                         item.transform.Rotate(0, angle, 0);
@@ -215,7 +215,7 @@ public class GameDirector : UnityEngine.MonoBehaviour
                     else
                     {
                         // Range(0, 10) > 5 holds for 6 to 9, so 40% are black and 60% white.
-                        if ((UnityEngine.Random.Range(0, 10) > 5))
+                        if (UnityEngine.Random.Range(0, 10) > 5)
                         {
                             item = (UnityEngine.Object.Instantiate(this.enemyBlack, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject);
                             item.transform.Rotate(0, angle, 0);
@@ -236,7 +236,7 @@ public class GameDirector : UnityEngine.MonoBehaviour
             this.nowTime = UnityEngine.Time.fixedTime;
             // Waves come 0.1 s sooner each time, going 10, 9.9 and so on down to a 2 s floor.
             this.spawnTime -= this.spawnTimePlus;
-            if ((this.spawnTime < this.spawnTimeMin))
+            if (this.spawnTime < this.spawnTimeMin)
             {
                 this.spawnTime = this.spawnTimeMin;
             }
@@ -246,7 +246,7 @@ public class GameDirector : UnityEngine.MonoBehaviour
         if (this.touchFlug)
         {
             this.swordControll.rotSpeed = (this.swordControll.rotSpeed + this.swordSpeedPlus);
-            if ((this.swordControll.rotSpeed > this.swordSpeedMax))
+            if (this.swordControll.rotSpeed > this.swordSpeedMax)
             {
                 this.swordControll.rotSpeed = this.swordSpeedMax;
             }
@@ -254,7 +254,7 @@ public class GameDirector : UnityEngine.MonoBehaviour
         else
         {
             this.swordControll.rotSpeed = (this.swordControll.rotSpeed - this.swordSpeedPlus);
-            if ((this.swordControll.rotSpeed < this.swordSpeedMin))
+            if (this.swordControll.rotSpeed < this.swordSpeedMin)
             {
                 this.swordControll.rotSpeed = this.swordSpeedMin;
             }
@@ -265,14 +265,14 @@ public class GameDirector : UnityEngine.MonoBehaviour
     public virtual void ChangeSword()
     {
         // Other tags such as Finish are left unchanged, so tapping after game over does nothing.
-        if ((this.sword.tag == "White"))
+        if (this.sword.tag == "White")
         {
             this.sword.tag = "Black";
             this.sword.renderer.material = this.blackMat;
         }
         else
         {
-            if ((this.sword.tag == "Black"))
+            if (this.sword.tag == "Black")
             {
                 this.sword.tag = "White";
                 this.sword.renderer.material = this.whiteMat;
@@ -286,15 +286,15 @@ public class GameDirector : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void plusScore(int scoreFlug, int scorePlus)
     {
-        if ((scoreFlug == 0))
+        if (scoreFlug == 0)
         {
             this.scoreDou += scorePlus;
         }
-        if ((1 == scoreFlug))
+        if (1 == scoreFlug)
         {
             this.scoreGin += scorePlus;
         }
-        if ((2 == scoreFlug))
+        if (2 == scoreFlug)
         {
             this.scoreKin += scorePlus;
         }
@@ -344,7 +344,7 @@ public class GameDirector : UnityEngine.MonoBehaviour
         yield return new UnityEngine.WaitForSeconds(2.5f);
         UnityEngine.Object.Instantiate(this.resultUI);
         // The round's coins join the saved ones that the select screen shows and spends.
-        UnityEngine.PlayerPrefs.SetInt("coin", ((((UnityEngine.PlayerPrefs.GetInt("coin") + this.scoreDou) + this.scoreGin) + this.scoreKin)));
+        UnityEngine.PlayerPrefs.SetInt("coin", UnityEngine.PlayerPrefs.GetInt("coin") + this.scoreDou + this.scoreGin + this.scoreKin);
     }
     
     
@@ -360,7 +360,7 @@ public class GameDirector : UnityEngine.MonoBehaviour
             for (int j = 0; (j < whites.Length); ++j)
             {
                 // The sword shares the colour tags, so it is skipped by name.
-                if ((whites[j].name != "sword"))
+                if (whites[j].name != "sword")
                 {
                     UnityEngine.Object.Instantiate(this.effDestroy, whites[j].transform.position, UnityEngine.Quaternion.identity);
                     UnityEngine.Object.Instantiate(this.effThunderBlack, whites[j].transform.position, UnityEngine.Quaternion.identity);
@@ -372,7 +372,7 @@ public class GameDirector : UnityEngine.MonoBehaviour
         {
             for (int e = 0; (e < blacks.Length); ++e)
             {
-                if ((blacks[e].name != "sword"))
+                if (blacks[e].name != "sword")
                 {
                     UnityEngine.Object.Instantiate(this.effDestroy, blacks[e].transform.position, UnityEngine.Quaternion.identity);
                     UnityEngine.Object.Instantiate(this.effThunderWhite, blacks[e].transform.position, UnityEngine.Quaternion.identity);

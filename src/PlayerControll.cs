@@ -36,7 +36,7 @@ public class PlayerControll : UnityEngine.MonoBehaviour
         if (this.rotOn)
         {
             // Negative, so the spin goes clockwise when seen from above.
-            this.gameObject.transform.Rotate(0, ((this.rotSpeed * UnityEngine.Time.deltaTime) * -1), 0);
+            this.gameObject.transform.Rotate(0, this.rotSpeed * UnityEngine.Time.deltaTime * -1, 0);
         }
     }
     
