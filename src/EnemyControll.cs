@@ -52,7 +52,7 @@ public class EnemyControll : UnityEngine.MonoBehaviour
     {
         UnityEngine.GameObject obj = UnityEngine.GameObject.FindGameObjectWithTag("GameController");
         // Throws if no object carries the GameController tag, since obj would be null.
-        this.director = (obj.GetComponent("GameDirector") as GameDirector);
+        this.director = obj.GetComponent("GameDirector") as GameDirector;
         this.walkSpeed = this.director.enemySpeed;
         this.walkSpeedP = this.walkSpeed;
         this.seOk = UnityEngine.GameObject.Find("se_ok");
@@ -151,7 +151,7 @@ public class EnemyControll : UnityEngine.MonoBehaviour
         scale.z = newScale;
         this.gameObject.transform.localScale = scale;
         // Speed shrinks as life grows: with life 3 it is a third of walkSpeedP.
-        this.walkSpeed = (this.walkSpeedP / this.life);
+        this.walkSpeed = this.walkSpeedP / this.life;
         this.moveFlug = true;
     }
     
@@ -161,7 +161,7 @@ public class EnemyControll : UnityEngine.MonoBehaviour
         if (this.moveFlug)
         {
             // Moves along local +Z, the facing the director gave it at spawn.
-            this.gameObject.transform.Translate(0, 0, (this.walkSpeed * UnityEngine.Time.deltaTime));
+            this.gameObject.transform.Translate(0, 0, this.walkSpeed * UnityEngine.Time.deltaTime);
         }
     }
     

@@ -38,7 +38,7 @@ public class EnemyGoldControll : UnityEngine.MonoBehaviour
     public virtual void Start()
     {
         UnityEngine.GameObject obj = UnityEngine.GameObject.FindGameObjectWithTag("GameController");
-        this.director = (obj.GetComponent("GameDirector") as GameDirector);
+        this.director = obj.GetComponent("GameDirector") as GameDirector;
         this.seOk = UnityEngine.GameObject.Find("se_ok");
         this.walkSpeed = this.director.enemySpeed;
     }
@@ -63,7 +63,7 @@ public class EnemyGoldControll : UnityEngine.MonoBehaviour
     {
         if (this.moveFlug)
         {
-            this.gameObject.transform.Translate(0, 0, (this.walkSpeed * UnityEngine.Time.deltaTime));
+            this.gameObject.transform.Translate(0, 0, this.walkSpeed * UnityEngine.Time.deltaTime);
         }
     }
     

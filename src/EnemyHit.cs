@@ -26,7 +26,7 @@ public class EnemyHit : UnityEngine.MonoBehaviour
     public virtual void Start()
     {
         UnityEngine.GameObject obj = UnityEngine.GameObject.FindGameObjectWithTag("GameController");
-        this.director = (obj.GetComponent("GameDirector") as GameDirector);
+        this.director = obj.GetComponent("GameDirector") as GameDirector;
     }
     
     

@@ -140,28 +140,28 @@ public class GameDirector : UnityEngine.MonoBehaviour
             this.bombObj.active = false;
         }
         // Backdating the timer makes the first wave spawn on the very first FixedUpdate.
-        this.nowTime = (UnityEngine.Time.fixedTime - this.spawnTime);
+        this.nowTime = UnityEngine.Time.fixedTime - this.spawnTime;
         int charaNow = UnityEngine.PlayerPrefs.GetInt("charaNow");
         // A charaNow outside 0 to 2 leaves player unset, and the lines below would then fail.
         if (charaNow == 0)
         {
-            this.player = (UnityEngine.Object.Instantiate(this.playerA, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject);
+            this.player = UnityEngine.Object.Instantiate(this.playerA, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
         }
         else
         {
             if (1 == charaNow)
             {
-                this.player = (UnityEngine.Object.Instantiate(this.playerB, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject);
+                this.player = UnityEngine.Object.Instantiate(this.playerB, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
             }
             else
             {
                 if (2 == charaNow)
                 {
-                    this.player = (UnityEngine.Object.Instantiate(this.playerC, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject);
+                    this.player = UnityEngine.Object.Instantiate(this.playerC, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
                 }
             }
         }
-        this.swordControll = (this.player.GetComponent("PlayerControll") as PlayerControll);
+        this.swordControll = this.player.GetComponent("PlayerControll") as PlayerControll;
         // Finds objects by name, so only one player and one sword may exist in the scene.
         this.playerModel = UnityEngine.GameObject.Find("player");
         this.sword = UnityEngine.GameObject.Find("sword");
@@ -202,14 +202,14 @@ public class GameDirector : UnityEngine.MonoBehaviour
             float angle = UnityEngine.Random.Range(0, 360);
             {
                 // Wave n spawns n enemies spread evenly round the player.
-                for (int i = 0; (i < this.enemyNum); ++i)
+                for (int i = 0; i < this.enemyNum; ++i)
                 {
                     UnityEngine.GameObject item;
                     // Every 20th enemy spawned is gold; the count starts at 1, so the 19th spawn
                     // is the first.
                     if (0 == this.enemyCount % 20)
                     {
-                        item = (UnityEngine.Object.Instantiate(this.enemyGold, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject);
+                        item = UnityEngine.Object.Instantiate(this.enemyGold, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
                         item.transform.Rotate(0, angle, 0);
                     }
                     else
@@ -217,18 +217,18 @@ public class GameDirector : UnityEngine.MonoBehaviour
                         // Range(0, 10) > 5 holds for 6 to 9, so 40% are black and 60% white.
                         if (UnityEngine.Random.Range(0, 10) > 5)
                         {
-                            item = (UnityEngine.Object.Instantiate(this.enemyBlack, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject);
+                            item = UnityEngine.Object.Instantiate(this.enemyBlack, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
                             item.transform.Rotate(0, angle, 0);
                         }
                         else
                         {
-                            item = (UnityEngine.Object.Instantiate(this.enemyWhite, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject);
+                            item = UnityEngine.Object.Instantiate(this.enemyWhite, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
                             item.transform.Rotate(0, angle, 0);
                         }
                     }
                     // Integer division: with 3 enemies the step is 120 degrees; with 7 it is 51,
                     // leaving a small gap.
-                    angle += (360 / this.enemyNum);
+                    angle += 360 / this.enemyNum;
                     this.enemyCount++;
                 }
             }
@@ -245,7 +245,7 @@ public class GameDirector : UnityEngine.MonoBehaviour
         // it back to the min.
         if (this.touchFlug)
         {
-            this.swordControll.rotSpeed = (this.swordControll.rotSpeed + this.swordSpeedPlus);
+            this.swordControll.rotSpeed = this.swordControll.rotSpeed + this.swordSpeedPlus;
             if (this.swordControll.rotSpeed > this.swordSpeedMax)
             {
                 this.swordControll.rotSpeed = this.swordSpeedMax;
@@ -253,7 +253,7 @@ public class GameDirector : UnityEngine.MonoBehaviour
         }
         else
         {
-            this.swordControll.rotSpeed = (this.swordControll.rotSpeed - this.swordSpeedPlus);
+            this.swordControll.rotSpeed = this.swordControll.rotSpeed - this.swordSpeedPlus;
             if (this.swordControll.rotSpeed < this.swordSpeedMin)
             {
                 this.swordControll.rotSpeed = this.swordSpeedMin;
@@ -357,7 +357,7 @@ public class GameDirector : UnityEngine.MonoBehaviour
         this.bombObj.active = false;
         UnityEngine.GameObject[] whites = UnityEngine.GameObject.FindGameObjectsWithTag("White");
         {
-            for (int j = 0; (j < whites.Length); ++j)
+            for (int j = 0; j < whites.Length; ++j)
             {
                 // The sword shares the colour tags, so it is skipped by name.
                 if (whites[j].name != "sword")
@@ -370,7 +370,7 @@ public class GameDirector : UnityEngine.MonoBehaviour
         }
         UnityEngine.GameObject[] blacks = UnityEngine.GameObject.FindGameObjectsWithTag("Black");
         {
-            for (int e = 0; (e < blacks.Length); ++e)
+            for (int e = 0; e < blacks.Length; ++e)
             {
                 if (blacks[e].name != "sword")
                 {
