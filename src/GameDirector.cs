@@ -145,19 +145,19 @@ public class GameDirector : UnityEngine.MonoBehaviour
         // A charaNow outside 0 to 2 leaves player unset, and the lines below would then fail.
         if (charaNow == 0)
         {
-            this.player = UnityEngine.Object.Instantiate(this.playerA, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
+            this.player = UnityEngine.Object.Instantiate(this.playerA, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
         }
         else
         {
             if (1 == charaNow)
             {
-                this.player = UnityEngine.Object.Instantiate(this.playerB, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
+                this.player = UnityEngine.Object.Instantiate(this.playerB, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
             }
             else
             {
                 if (2 == charaNow)
                 {
-                    this.player = UnityEngine.Object.Instantiate(this.playerC, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
+                    this.player = UnityEngine.Object.Instantiate(this.playerC, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
                 }
             }
         }
@@ -209,7 +209,7 @@ public class GameDirector : UnityEngine.MonoBehaviour
                     // is the first.
                     if (0 == this.enemyCount % 20)
                     {
-                        item = UnityEngine.Object.Instantiate(this.enemyGold, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
+                        item = UnityEngine.Object.Instantiate(this.enemyGold, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
                         item.transform.Rotate(0, angle, 0);
                     }
                     else
@@ -217,12 +217,12 @@ public class GameDirector : UnityEngine.MonoBehaviour
                         // Range(0, 10) > 5 holds for 6 to 9, so 40% are black and 60% white.
                         if (UnityEngine.Random.Range(0, 10) > 5)
                         {
-                            item = UnityEngine.Object.Instantiate(this.enemyBlack, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
+                            item = UnityEngine.Object.Instantiate(this.enemyBlack, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
                             item.transform.Rotate(0, angle, 0);
                         }
                         else
                         {
-                            item = UnityEngine.Object.Instantiate(this.enemyWhite, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
+                            item = UnityEngine.Object.Instantiate(this.enemyWhite, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
                             item.transform.Rotate(0, angle, 0);
                         }
                     }
