@@ -77,56 +77,50 @@ public class EnemyControll : UnityEngine.MonoBehaviour
             this.moveFlug = false;
             this.StartCoroutine_Auto(this.scaleChange());
         }
+        else if (other.gameObject.tag == "Player")
+        {
+            // The director's GameOver ignores repeat calls, so several enemies reaching the
+            // player end the round only once.
+            this.director.StartCoroutine_Auto(this.director.GameOver());
+        }
+        // After game over the sword and player are tagged Finish, so they no longer hurt
+        // or get hurt.
+        else if (other.gameObject.tag == "Finish")
+        {
+            return;
+        }
         else
         {
-            if (other.gameObject.tag == "Player")
+            this.seOk.audio.Play();
+            UnityEngine.Object.Instantiate(this.effDestroy, this.gameObject.transform.position, UnityEngine.Quaternion.identity);
+            this.life -= 1;
+            this.moveFlug = false;
+            this.StartCoroutine_Auto(this.scaleChange());
+            // Exact float compare; life moves in steps of 1 from 1, so it does reach 0.
+            if (this.life == 0)
             {
-                // The director's GameOver ignores repeat calls, so several enemies reaching the
-                // player end the round only once.
-                this.director.StartCoroutine_Auto(this.director.GameOver());
-            }
-            else
-            {
-                // After game over the sword and player are tagged Finish, so they no longer hurt
-                // or get hurt.
-                if (other.gameObject.tag == "Finish")
+                // Range(0, 3) gives 0, 1 or 2, so each check passes one time in three:
+                // gold 1/9, silver 2/9, bronze 2/3.
+                if (1 > UnityEngine.Random.Range(0, 3))
                 {
-                    return;
+                    if (1 > UnityEngine.Random.Range(0, 3))
+                    {
+                        UnityEngine.Object.Instantiate(this.coin02, this.gameObject.transform.position, UnityEngine.Quaternion.identity);
+                        this.director.plusScore(2, 1);
+                    }
+                    else
+                    {
+                        UnityEngine.Object.Instantiate(this.coin01, this.gameObject.transform.position, UnityEngine.Quaternion.identity);
+                        this.director.plusScore(1, 1);
+                    }
                 }
                 else
                 {
-                    this.seOk.audio.Play();
-                    UnityEngine.Object.Instantiate(this.effDestroy, this.gameObject.transform.position, UnityEngine.Quaternion.identity);
-                    this.life -= 1;
-                    this.moveFlug = false;
-                    this.StartCoroutine_Auto(this.scaleChange());
-                    // Exact float compare; life moves in steps of 1 from 1, so it does reach 0.
-                    if (this.life == 0)
-                    {
-                        // Range(0, 3) gives 0, 1 or 2, so each check passes one time in three:
-                        // gold 1/9, silver 2/9, bronze 2/3.
-                        if (1 > UnityEngine.Random.Range(0, 3))
-                        {
-                            if (1 > UnityEngine.Random.Range(0, 3))
-                            {
-                                UnityEngine.Object.Instantiate(this.coin02, this.gameObject.transform.position, UnityEngine.Quaternion.identity);
-                                this.director.plusScore(2, 1);
-                            }
-                            else
-                            {
-                                UnityEngine.Object.Instantiate(this.coin01, this.gameObject.transform.position, UnityEngine.Quaternion.identity);
-                                this.director.plusScore(1, 1);
-                            }
-                        }
-                        else
-                        {
-                            UnityEngine.Object.Instantiate(this.coin00, this.gameObject.transform.position, UnityEngine.Quaternion.identity);
-                            this.director.plusScore(0, 1);
-                        }
-                        // Destroys the parent object, which also removes this child.
-                        UnityEngine.Object.Destroy(this.oya);
-                    }
+                    UnityEngine.Object.Instantiate(this.coin00, this.gameObject.transform.position, UnityEngine.Quaternion.identity);
+                    this.director.plusScore(0, 1);
                 }
+                // Destroys the parent object, which also removes this child.
+                UnityEngine.Object.Destroy(this.oya);
             }
         }
     }

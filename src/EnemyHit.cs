@@ -43,23 +43,20 @@ public class EnemyHit : UnityEngine.MonoBehaviour
             // The coroutine reads this.life after its delay, not the value passed in.
             this.StartCoroutine_Auto(this.scaleChange(this.life));
         }
+        else if (other.gameObject.tag == "Player")
+        {
+            UnityEngine.Object.Destroy(other.gameObject);
+            // Destroys only the GameDirector component, so spawning and input stop while the
+            // scene stays.
+            UnityEngine.Object.Destroy(this.director);
+        }
         else
         {
-            if (other.gameObject.tag == "Player")
+            this.life -= 1;
+            this.StartCoroutine_Auto(this.scaleChange(this.life));
+            if (this.life == 0)
             {
-                UnityEngine.Object.Destroy(other.gameObject);
-                // Destroys only the GameDirector component, so spawning and input stop while the
-                // scene stays.
-                UnityEngine.Object.Destroy(this.director);
-            }
-            else
-            {
-                this.life -= 1;
-                this.StartCoroutine_Auto(this.scaleChange(this.life));
-                if (this.life == 0)
-                {
-                    UnityEngine.Object.Destroy(this.oya);
-                }
+                UnityEngine.Object.Destroy(this.oya);
             }
         }
     }

@@ -147,19 +147,13 @@ public class GameDirector : UnityEngine.MonoBehaviour
         {
             this.player = UnityEngine.Object.Instantiate(this.playerA, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
         }
-        else
+        else if (1 == charaNow)
         {
-            if (1 == charaNow)
-            {
-                this.player = UnityEngine.Object.Instantiate(this.playerB, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
-            }
-            else
-            {
-                if (2 == charaNow)
-                {
-                    this.player = UnityEngine.Object.Instantiate(this.playerC, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
-                }
-            }
+            this.player = UnityEngine.Object.Instantiate(this.playerB, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
+        }
+        else if (2 == charaNow)
+        {
+            this.player = UnityEngine.Object.Instantiate(this.playerC, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
         }
         this.swordControll = this.player.GetComponent("PlayerControll") as PlayerControll;
         // Finds objects by name, so only one player and one sword may exist in the scene.
@@ -212,19 +206,16 @@ public class GameDirector : UnityEngine.MonoBehaviour
                         item = UnityEngine.Object.Instantiate(this.enemyGold, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
                         item.transform.Rotate(0, angle, 0);
                     }
+                    // Range(0, 10) > 5 holds for 6 to 9, so 40% are black and 60% white.
+                    else if (UnityEngine.Random.Range(0, 10) > 5)
+                    {
+                        item = UnityEngine.Object.Instantiate(this.enemyBlack, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
+                        item.transform.Rotate(0, angle, 0);
+                    }
                     else
                     {
-                        // Range(0, 10) > 5 holds for 6 to 9, so 40% are black and 60% white.
-                        if (UnityEngine.Random.Range(0, 10) > 5)
-                        {
-                            item = UnityEngine.Object.Instantiate(this.enemyBlack, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
-                            item.transform.Rotate(0, angle, 0);
-                        }
-                        else
-                        {
-                            item = UnityEngine.Object.Instantiate(this.enemyWhite, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
-                            item.transform.Rotate(0, angle, 0);
-                        }
+                        item = UnityEngine.Object.Instantiate(this.enemyWhite, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
+                        item.transform.Rotate(0, angle, 0);
                     }
                     // Integer division: with 3 enemies the step is 120 degrees; with 7 it is 51,
                     // leaving a small gap.
@@ -270,13 +261,10 @@ public class GameDirector : UnityEngine.MonoBehaviour
             this.sword.tag = "Black";
             this.sword.renderer.material = this.blackMat;
         }
-        else
+        else if (this.sword.tag == "Black")
         {
-            if (this.sword.tag == "Black")
-            {
-                this.sword.tag = "White";
-                this.sword.renderer.material = this.whiteMat;
-            }
+            this.sword.tag = "White";
+            this.sword.renderer.material = this.whiteMat;
         }
     }
     
