@@ -194,34 +194,32 @@ public class GameDirector : UnityEngine.MonoBehaviour
             // Range with int arguments returns an int, so the start angle is whole degrees from 0
             // to 359.
             float angle = UnityEngine.Random.Range(0, 360);
+            // Wave n spawns n enemies spread evenly round the player.
+            for (int i = 0; i < this.enemyNum; ++i)
             {
-                // Wave n spawns n enemies spread evenly round the player.
-                for (int i = 0; i < this.enemyNum; ++i)
+                UnityEngine.GameObject item;
+                // Every 20th enemy spawned is gold; the count starts at 1, so the 19th spawn
+                // is the first.
+                if (0 == this.enemyCount % 20)
                 {
-                    UnityEngine.GameObject item;
-                    // Every 20th enemy spawned is gold; the count starts at 1, so the 19th spawn
-                    // is the first.
-                    if (0 == this.enemyCount % 20)
-                    {
-                        item = UnityEngine.Object.Instantiate(this.enemyGold, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
-                        item.transform.Rotate(0, angle, 0);
-                    }
-                    // Range(0, 10) > 5 holds for 6 to 9, so 40% are black and 60% white.
-                    else if (UnityEngine.Random.Range(0, 10) > 5)
-                    {
-                        item = UnityEngine.Object.Instantiate(this.enemyBlack, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
-                        item.transform.Rotate(0, angle, 0);
-                    }
-                    else
-                    {
-                        item = UnityEngine.Object.Instantiate(this.enemyWhite, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
-                        item.transform.Rotate(0, angle, 0);
-                    }
-                    // Integer division: with 3 enemies the step is 120 degrees; with 7 it is 51,
-                    // leaving a small gap.
-                    angle += 360 / this.enemyNum;
-                    this.enemyCount++;
+                    item = UnityEngine.Object.Instantiate(this.enemyGold, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
+                    item.transform.Rotate(0, angle, 0);
                 }
+                // Range(0, 10) > 5 holds for 6 to 9, so 40% are black and 60% white.
+                else if (UnityEngine.Random.Range(0, 10) > 5)
+                {
+                    item = UnityEngine.Object.Instantiate(this.enemyBlack, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
+                    item.transform.Rotate(0, angle, 0);
+                }
+                else
+                {
+                    item = UnityEngine.Object.Instantiate(this.enemyWhite, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
+                    item.transform.Rotate(0, angle, 0);
+                }
+                // Integer division: with 3 enemies the step is 120 degrees; with 7 it is 51,
+                // leaving a small gap.
+                angle += 360 / this.enemyNum;
+                this.enemyCount++;
             }
             this.enemyNum++;
             this.nowTime = UnityEngine.Time.fixedTime;
@@ -344,28 +342,24 @@ public class GameDirector : UnityEngine.MonoBehaviour
         UnityEngine.PlayerPrefs.SetInt("bomb", 1);
         this.bombObj.active = false;
         UnityEngine.GameObject[] whites = UnityEngine.GameObject.FindGameObjectsWithTag("White");
+        for (int j = 0; j < whites.Length; ++j)
         {
-            for (int j = 0; j < whites.Length; ++j)
+            // The sword shares the colour tags, so it is skipped by name.
+            if (whites[j].name != "sword")
             {
-                // The sword shares the colour tags, so it is skipped by name.
-                if (whites[j].name != "sword")
-                {
-                    UnityEngine.Object.Instantiate(this.effDestroy, whites[j].transform.position, UnityEngine.Quaternion.identity);
-                    UnityEngine.Object.Instantiate(this.effThunderBlack, whites[j].transform.position, UnityEngine.Quaternion.identity);
-                    UnityEngine.Object.Destroy(whites[j]);
-                }
+                UnityEngine.Object.Instantiate(this.effDestroy, whites[j].transform.position, UnityEngine.Quaternion.identity);
+                UnityEngine.Object.Instantiate(this.effThunderBlack, whites[j].transform.position, UnityEngine.Quaternion.identity);
+                UnityEngine.Object.Destroy(whites[j]);
             }
         }
         UnityEngine.GameObject[] blacks = UnityEngine.GameObject.FindGameObjectsWithTag("Black");
+        for (int e = 0; e < blacks.Length; ++e)
         {
-            for (int e = 0; e < blacks.Length; ++e)
+            if (blacks[e].name != "sword")
             {
-                if (blacks[e].name != "sword")
-                {
-                    UnityEngine.Object.Instantiate(this.effDestroy, blacks[e].transform.position, UnityEngine.Quaternion.identity);
-                    UnityEngine.Object.Instantiate(this.effThunderWhite, blacks[e].transform.position, UnityEngine.Quaternion.identity);
-                    UnityEngine.Object.Destroy(blacks[e]);
-                }
+                UnityEngine.Object.Instantiate(this.effDestroy, blacks[e].transform.position, UnityEngine.Quaternion.identity);
+                UnityEngine.Object.Instantiate(this.effThunderWhite, blacks[e].transform.position, UnityEngine.Quaternion.identity);
+                UnityEngine.Object.Destroy(blacks[e]);
             }
         }
     }
