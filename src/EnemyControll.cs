@@ -135,15 +135,7 @@ public class EnemyControll : UnityEngine.MonoBehaviour
         // With life 1 the scale is 1, with life 3 it is 1.5; with life 0 it would be 0.75, though
         // by then the parent is being destroyed.
         float newScale = 1 + 0.25f * (this.life - 1);
-        UnityEngine.Vector3 scale = this.gameObject.transform.localScale;
-        scale.x = newScale;
-        this.gameObject.transform.localScale = scale;
-        scale = this.gameObject.transform.localScale;
-        scale.y = newScale;
-        this.gameObject.transform.localScale = scale;
-        scale = this.gameObject.transform.localScale;
-        scale.z = newScale;
-        this.gameObject.transform.localScale = scale;
+        this.gameObject.transform.localScale = new UnityEngine.Vector3(newScale, newScale, newScale);
         // Speed shrinks as life grows: with life 3 it is a third of walkSpeedP.
         this.walkSpeed = this.walkSpeedP / this.life;
         this.moveFlug = true;

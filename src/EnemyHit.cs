@@ -65,16 +65,8 @@ public class EnemyHit : UnityEngine.MonoBehaviour
     public virtual IEnumerator scaleChange(float newScale)
     {
         yield return new UnityEngine.WaitForSeconds(0.25f);
-        UnityEngine.Vector3 scale = this.gameObject.transform.localScale;
         // The scale equals life, so with life 2 the enemy is twice its base size.
-        scale.x = this.life;
-        this.gameObject.transform.localScale = scale;
-        scale = this.gameObject.transform.localScale;
-        scale.y = this.life;
-        this.gameObject.transform.localScale = scale;
-        scale = this.gameObject.transform.localScale;
-        scale.z = this.life;
-        this.gameObject.transform.localScale = scale;
+        this.gameObject.transform.localScale = new UnityEngine.Vector3(this.life, this.life, this.life);
     }
     
     
