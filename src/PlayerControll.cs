@@ -50,10 +50,9 @@ public class PlayerControll : UnityEngine.MonoBehaviour
     
     public virtual void ResetRot()
     {
-        UnityEngine.Quaternion rotation = this.gameObject.transform.localRotation;
+        UnityEngine.Vector3 angles = this.gameObject.transform.localRotation.eulerAngles;
         // Zeroes the turn about Y and keeps the turns about X and Z.
-        rotation = UnityEngine.Quaternion.Euler(rotation.eulerAngles.x, 0, rotation.eulerAngles.z);
-        this.gameObject.transform.localRotation = rotation;
+        this.gameObject.transform.localRotation = UnityEngine.Quaternion.Euler(angles.x, 0, angles.z);
     }
     
     
