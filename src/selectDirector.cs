@@ -118,8 +118,6 @@ public class selectDirector : MonoBehaviour {
 	
 	public void goSelect () {
 		if(!subWindow){
-			int tmp;
-			
 			// Character 0 is always unlocked and opens the window directly.
 			if(charaNow == 0){
 				subWindow = true;
@@ -132,8 +130,7 @@ public class selectDirector : MonoBehaviour {
 				}else if( 5000 < PlayerPrefs.GetInt("coin") ){
 					seBuy.audio.Play();
 					PlayerPrefs.SetInt("red",1);
-					tmp = PlayerPrefs.GetInt("coin") - 5000;
-					PlayerPrefs.SetInt("coin",tmp);
+					PlayerPrefs.SetInt("coin",PlayerPrefs.GetInt("coin") - 5000);
 					SetUi(charaNow);
 				}
 			}else if(2 == charaNow){
@@ -143,8 +140,7 @@ public class selectDirector : MonoBehaviour {
 				}else if( 10000 < PlayerPrefs.GetInt("coin") ){
 					seBuy.audio.Play();
 					PlayerPrefs.SetInt("black",1);
-					tmp = PlayerPrefs.GetInt("coin") - 10000;
-					PlayerPrefs.SetInt("coin",tmp);
+					PlayerPrefs.SetInt("coin",PlayerPrefs.GetInt("coin") - 10000);
 					SetUi(charaNow);
 				}
 			}
@@ -191,11 +187,9 @@ public class selectDirector : MonoBehaviour {
 	public void BuyBomb () {
 		if( 1 == PlayerPrefs.GetInt("bomb",0) && 1000 < PlayerPrefs.GetInt("coin") ){
 			seBuy.audio.Play();
-			int tmp;
-			tmp = PlayerPrefs.GetInt("coin") - 1000;
 			// The flag drops to 0 after the purchase, so it cannot be bought twice.
 			PlayerPrefs.SetInt("bomb",0);
-			PlayerPrefs.SetInt("coin",tmp);
+			PlayerPrefs.SetInt("coin",PlayerPrefs.GetInt("coin") - 1000);
 			boumbDisableObj.active = true;
 			boumbEnableObj.active = false;
 			coinObj.text = PlayerPrefs.GetInt("coin").ToString();
