@@ -268,19 +268,19 @@ public class GameDirector : UnityEngine.MonoBehaviour
     
     
     /// <summary>
-    /// scoreFlug picks the coin count: 0 bronze, 1 silver, 2 gold; any other value adds nothing.
+    /// coinKind picks the coin count: 0 bronze, 1 silver, 2 gold; any other value adds nothing.
     /// </summary>
-    public virtual void plusScore(int scoreFlug, int scorePlus)
+    public virtual void plusScore(int coinKind, int scorePlus)
     {
-        if (scoreFlug == 0)
+        if (coinKind == 0)
         {
             this.scoreDou += scorePlus;
         }
-        if (1 == scoreFlug)
+        if (1 == coinKind)
         {
             this.scoreGin += scorePlus;
         }
-        if (2 == scoreFlug)
+        if (2 == coinKind)
         {
             this.scoreKin += scorePlus;
         }
