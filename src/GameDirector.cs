@@ -234,7 +234,7 @@ public class GameDirector : UnityEngine.MonoBehaviour
         // it back to the min.
         if (this.touchFlug)
         {
-            this.swordControll.rotSpeed = this.swordControll.rotSpeed + this.swordSpeedPlus;
+            this.swordControll.rotSpeed += this.swordSpeedPlus;
             if (this.swordControll.rotSpeed > this.swordSpeedMax)
             {
                 this.swordControll.rotSpeed = this.swordSpeedMax;
@@ -242,7 +242,7 @@ public class GameDirector : UnityEngine.MonoBehaviour
         }
         else
         {
-            this.swordControll.rotSpeed = this.swordControll.rotSpeed - this.swordSpeedPlus;
+            this.swordControll.rotSpeed -= this.swordSpeedPlus;
             if (this.swordControll.rotSpeed < this.swordSpeedMin)
             {
                 this.swordControll.rotSpeed = this.swordSpeedMin;
